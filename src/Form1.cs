@@ -83,6 +83,7 @@ namespace MelleZo
         private void Starta_Konvertering(string strWordkatalog, string strPDFkatalog)
         {
             int iantal = 0;
+            icount = 0;
 
             //Start word
             StartWord();
