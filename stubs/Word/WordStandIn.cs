@@ -58,7 +58,7 @@ namespace Microsoft.Office.Interop.Word
             ref object FixedFormatExtClassPtr)
         {
             // LibreOffice names the PDF after the document, so it writes into a folder of its own
-            // and the PDF is then moved to the name asked for.
+            // and the PDF is then copied to the name asked for.
             var outDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(outDir);
             try
