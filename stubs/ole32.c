@@ -17,6 +17,11 @@
 
 #define REGDB_E_CLASSNOTREG 0x80040154u
 
+/* Exported by the mono executable, not declared in its headers: the calls below run inside a P/Invoke,
+ * where the thread is in GC-safe mode, and Mono aborts when they then block on a runtime lock. */
+void *mono_threads_enter_gc_unsafe_region(void **stackdata);
+void mono_threads_exit_gc_unsafe_region(void *cookie, void **stackdata);
+
 typedef struct { uint32_t data1; uint16_t data2, data3; uint8_t data4[8]; } GUID;
 typedef struct { char clsid[37]; MonoClass *guid_attribute, *found; } Search;
 
@@ -46,6 +51,8 @@ static void find_class(void *assembly, void *user_data)
 
 uint32_t CoCreateInstance(const GUID *clsid, void *outer, uint32_t context, const GUID *iid, void **object)
 {
+    void *stackdata;
+    void *cookie = mono_threads_enter_gc_unsafe_region(&stackdata);
     Search search = { .found = NULL };
     snprintf(search.clsid, sizeof search.clsid, "%08X-%04X-%04X-%02X%02X-%02X%02X%02X%02X%02X%02X",
              clsid->data1, clsid->data2, clsid->data3, clsid->data4[0], clsid->data4[1], clsid->data4[2],
@@ -53,8 +60,10 @@ uint32_t CoCreateInstance(const GUID *clsid, void *outer, uint32_t context, cons
     search.guid_attribute = mono_class_from_name(mono_get_corlib(), "System.Runtime.InteropServices", "GuidAttribute");
     mono_assembly_foreach(find_class, &search);
     *object = NULL;
-    if (!search.found)
+    if (!search.found) {
+        mono_threads_exit_gc_unsafe_region(cookie, &stackdata);
         return REGDB_E_CLASSNOTREG;
+    }
 
     MonoObject *instance = mono_object_new(mono_domain_get(), search.found);
     mono_runtime_object_init(instance);
@@ -63,5 +72,6 @@ uint32_t CoCreateInstance(const GUID *clsid, void *outer, uint32_t context, cons
     MonoObject *unknown = mono_runtime_invoke(
         mono_class_get_method_from_name(marshal, "GetIUnknownForObject", 1), NULL, args, NULL);
     *object = *(void **)mono_object_unbox(unknown);
+    mono_threads_exit_gc_unsafe_region(cookie, &stackdata);
     return 0;
 }
