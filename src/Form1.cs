@@ -4,6 +4,7 @@ using System;
 using System.Data.OleDb;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Application = Microsoft.Office.Interop.Word.Application;
@@ -16,6 +17,7 @@ namespace MelleZo
     public partial class Form1 : Form
     {
         private static Microsoft.Office.Interop.Word.Application _word;
+        private static Process _wordProcess;
         private OleDbConnection _conn;
         private System.Timers.Timer _timer;
         private int doknummer = 1;
@@ -133,7 +135,11 @@ namespace MelleZo
                         // file's clock would start late.
                         _timer.Start();
                         ConvertToPdf(objFile.FullName, strPDFpath, osekretess);
-                        _timer.Stop();
+                        // A watchdog already running finishes before the next file goes on.
+                        lock (_timer)
+                        {
+                            _timer.Stop();
+                        }
                         icount++;
                         countPDF.Text = icount.ToString();
                         countPDF.Text = countPDF.Text + " poster konverterade";
@@ -175,9 +181,12 @@ namespace MelleZo
             {
                 // Word is created by its COM class id, so the type needs no compile-time reference
                 // to a specific Word version.
+                var userWords = Process.GetProcessesByName("WINWORD").Select(process => process.Id).ToList();
                 _word = Activator.CreateInstance(
                     Type.GetTypeFromCLSID(new Guid("000209FF-0000-0000-C000-000000000046"))) as
                     Microsoft.Office.Interop.Word.Application;
+                // The WINWORD process that was not there before is the one COM started for _word.
+                _wordProcess = Process.GetProcessesByName("WINWORD").FirstOrDefault(process => !userWords.Contains(process.Id));
                 // This keeps auto macros stored in the opened documents from running while they
                 // are converted.
                 _word.WordBasic.DisableAutoMacros();
@@ -192,18 +201,26 @@ namespace MelleZo
 
         void _timer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            _timer.Stop();
-            MelleZoLog.log("Konvertering av word till PDF -MISSLYCKADES : " + _currentWordFile,@".\");
-            // This kills every WINWORD process on the machine, including Word instances the user
-            // opened. The blocked COM call then fails and lands in a catch.
-            var processes = Process.GetProcessesByName("WINWORD");
-            foreach (var process in processes)
+            // The handler runs on a thread-pool thread. Under the lock that the loop stops the timer
+            // with, an event raised before that stop finds the timer stopped and does nothing.
+            lock (_timer)
             {
-                process.Kill();
+                if (!_timer.Enabled)
+                {
+                    return;
+                }
+                _timer.Stop();
+                MelleZoLog.log("Konvertering av word till PDF -MISSLYCKADES : " + _currentWordFile,@".\");
+                // Only the Word that StartWord started is killed; Word instances the user opened are
+                // left. The blocked COM call then fails and lands in a catch.
+                if (_wordProcess != null)
+                {
+                    _wordProcess.Kill();
+                }
+                // Clearing _word makes the next file start a new Word instance through the null check
+                // in the loop.
+                _word = null;
             }
-            // Clearing _word makes the next file start a new Word instance through the null check
-            // in the loop.
-            _word = null;
         }
 
         private string _strdatabaseowner;

@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -106,9 +107,16 @@ namespace MelleZo.Tests
             var word = NewFolder();
             File.WriteAllText(Path.Combine(word, "lang.doc"), @"{\rtf1 Lang}");
             AddPassword("lang.doc", "hemligt");
+            // A Word that the user has open.
+            var userWord = Path.Combine(NewFolder(), "WINWORD");
+            File.Copy("/bin/sleep", userWord);
+            using (var user = Process.Start(userWord, "60"))
             using (var form = new Form1())
             {
                 Call(form, "Starta_Konvertering", word, NewFolder());
+                // An event raised just before the loop stopped the timer, handled after it.
+                Call(form, "_timer_Elapsed", null, null);
+                Assert.DoesNotContain("MISSLYCKADES : lang.doc", Log());
                 // The program's own timer, as it would fire while the conversion still ran.
                 var timer = (System.Timers.Timer)typeof(Form1).GetField("_timer", BindingFlags.NonPublic |
                     BindingFlags.Instance).GetValue(form);
@@ -116,6 +124,8 @@ namespace MelleZo.Tests
                 timer.Start();
                 Thread.Sleep(1000);
                 Assert.False(timer.Enabled);
+                Assert.False(user.HasExited);
+                user.Kill();
             }
             Assert.Contains("Konvertering av word till PDF -MISSLYCKADES : lang.doc", Log());
         }
