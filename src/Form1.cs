@@ -158,6 +158,7 @@ namespace MelleZo
                 }
             }
 
+            _conn.Close();
             // Word is quit once after the loop, since it is kept running across files.
             StopWord(oMissing);
             countPDF.Text = icount.ToString();

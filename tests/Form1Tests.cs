@@ -136,7 +136,11 @@ namespace MelleZo.Tests
             AddPassword("avtal.doc", "hemligt");
             using (var form = new Form1())
             {
-                Call(form, "Starta_Konvertering", NewFolder(), NewFolder());
+                // Starta_Konvertering closes its connection at the end, so the test opens one as it does.
+                var conn = typeof(Form1).GetField("_conn", BindingFlags.NonPublic | BindingFlags.Instance);
+                var connection = Activator.CreateInstance(conn.FieldType, Call(form, "GetConnectionString"));
+                conn.FieldType.GetMethod("Open").Invoke(connection, null);
+                conn.SetValue(form, connection);
                 Assert.Equal("hemligt", Call(form, "GetPassWord", "avtal.doc"));
                 Assert.Equal("", Call(form, "GetPassWord", "utan-rad.doc"));
             }

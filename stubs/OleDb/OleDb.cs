@@ -26,6 +26,11 @@ namespace System.Data.OleDb
         {
             Connection.Open();
         }
+
+        public void Close()
+        {
+            Connection.Close();
+        }
     }
 
     public class OleDbCommand : IDisposable
