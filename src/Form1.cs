@@ -125,7 +125,7 @@ namespace MelleZo
                         // The PDF name is the file name with its first dot removed, plus ".pdf",
                         // so "rapport.doc" becomes "rapportdoc.pdf" and no two source extensions
                         // produce the same output name.
-                        var strdbaspath = objFile.Name.Substring(0, strPoint);
+                        var strdbaspath = objFile.Name.Substring(0, Math.Max(strPoint, 0));
                         strdbaspath += objFile.Name.Substring(strPoint + 1);
                         var strPDFpath = strPDFkatalog + @"\" + strdbaspath + ".pdf";
 
