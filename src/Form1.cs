@@ -1,4 +1,3 @@
-using MelleZo.Properties;
 using Microsoft.Office.Interop.Word;
 using System;
 using System.Data.OleDb;
@@ -8,15 +7,12 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Application = Microsoft.Office.Interop.Word.Application;
-using Task = System.Threading.Tasks.Task;
-using WdExportFormat = Microsoft.Office.Interop.Word.WdExportFormat;
-using WdSaveOptions = Microsoft.Office.Interop.Word.WdSaveOptions;
 
 namespace MelleZo
 {
     public partial class Form1 : Form
     {
-        private static Microsoft.Office.Interop.Word.Application _word;
+        private static Application _word;
         private static Process _wordProcess;
         private OleDbConnection _conn;
         private System.Timers.Timer _timer;
@@ -184,8 +180,7 @@ namespace MelleZo
                 // to a specific Word version.
                 var userWords = Process.GetProcessesByName("WINWORD").Select(process => process.Id).ToList();
                 _word = Activator.CreateInstance(
-                    Type.GetTypeFromCLSID(new Guid("000209FF-0000-0000-C000-000000000046"))) as
-                    Microsoft.Office.Interop.Word.Application;
+                    Type.GetTypeFromCLSID(new Guid("000209FF-0000-0000-C000-000000000046"))) as Application;
                 // The WINWORD process that was not there before is the one COM started for _word.
                 _wordProcess = Process.GetProcessesByName("WINWORD").FirstOrDefault(process => !userWords.Contains(process.Id));
                 // This keeps auto macros stored in the opened documents from running while they

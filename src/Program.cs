@@ -1,4 +1,3 @@
-using MelleZo.Properties;
 using System;
 using System.Windows.Forms;
 
