@@ -263,7 +263,7 @@ namespace MelleZo
 
         public static void ConvertToPdf(string fileName, string outputFileName, object password)
         {
-            var fn = (object)fileName;
+            object fn = fileName;
             object bFalse = false;
             object bTrue = true;
             object bNotVisible = false;
@@ -308,14 +308,13 @@ namespace MelleZo
 
         private static string GetUniversalName(string localPath)
         {
-            var fullPath = localPath;
             var retVal = string.Empty;
             // Level 1 asks for a UNIVERSAL_NAME_INFO structure. Any nonzero result, such as a
             // buffer too small for 1024 bytes, gives an empty string.
-            var value = 1u;
+            var infoLevel = 1u;
             var bufferSize = 1024u;
             var lpBuffer = Marshal.AllocCoTaskMem((int)bufferSize);
-            var result = WNetGetUniversalName(fullPath, value, lpBuffer, ref bufferSize);
+            var result = WNetGetUniversalName(localPath, infoLevel, lpBuffer, ref bufferSize);
             if (result == 0u)
             {
                 retVal = ((UNIVERSAL_NAME_INFO)Marshal.PtrToStructure(lpBuffer,
