@@ -117,13 +117,13 @@ namespace MelleZo
                         }
 
                         //SKapa PDF namn
-                        var strPoint = objFile.Name.IndexOf('.');
+                        var iPoint = objFile.Name.IndexOf('.');
                         // The PDF name is the file name with its first dot removed, plus ".pdf",
                         // so "rapport.doc" becomes "rapportdoc.pdf" and no two source extensions
                         // produce the same output name.
-                        var strdbaspath = objFile.Name.Substring(0, Math.Max(strPoint, 0));
-                        strdbaspath += objFile.Name.Substring(strPoint + 1);
-                        var strPDFpath = strPDFkatalog + @"\" + strdbaspath + ".pdf";
+                        var strPDFnamn = objFile.Name.Substring(0, Math.Max(iPoint, 0));
+                        strPDFnamn += objFile.Name.Substring(iPoint + 1);
+                        var strPDFpath = strPDFkatalog + @"\" + strPDFnamn + ".pdf";
 
                         _currentWordFile = objFile.Name;
                         // The timer fires after 10 seconds on a thread-pool thread if ConvertToPdf
