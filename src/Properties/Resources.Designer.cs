@@ -2,7 +2,7 @@ namespace MelleZo.Properties {
     /// <summary>
     ///   En strongly typed resource-klass för sökning av lokaliserade strängar osv.
     /// </summary>
-    // StronglyTypedResourceBuilder har genererat den här klassen automatiskt med hjälp av ett verktyg som heter ResGen
+    // Den här klassen genererades automatiskt av StronglyTypedResourceBuilder
     // -klass via ett verktyg som t.ex. ResGen eller Visual Studio.
     // Om du vill lägga till eller ta bort en medlem ska du redigera .ResX-filen och sedan köra ResGen
     // med /str-alternativet, eller återskapa VS-projektet.
